@@ -61,8 +61,7 @@ public class WaterCamera : MonoBehaviour
     private void SetNormal()
     {
         RenderSettings.fogColor = normalColor;
-        // Density goes back to a fixed 0.01, not to the value captured at start.
-        RenderSettings.fogDensity = 0.01f;
+        RenderSettings.fogDensity = normalFogDensity;
     }
 
     private void SetUnderwater()

@@ -1,0 +1,7 @@
+public enum EquipmentType
+{
+    Weapon,
+    Helmet,
+    Armor,
+    Boots
+}
