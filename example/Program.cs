@@ -10,13 +10,14 @@ using Mirror;
 using Steamworks;
 
 var scene = new Scene();
-for (string line; !Engine.quit && (line = Console.ReadLine()) != null;) scene.Run(line);
+// As in Unity, an exception is logged and the game goes on.
+for (string line; !Engine.quit && (line = Console.ReadLine()) != null;)
+    try { scene.Run(line); } catch (Exception e) { Console.WriteLine(e.GetBaseException().Message); }
 
 public class Scene
 {
     public MenuController menu;
     public CustomNetworkManager manager;
-    public GameObject ground;
     GameObject prefabs, authorityPad;
     GameController gameUI;
     UIController ui;
@@ -77,7 +78,7 @@ public class Scene
         ui.gameMenu = Make("GameMenu", ui);
         ui.gameObject.AddComponent<UIInputManager>();
 
-        (ground = Box(Make("Ground", null, 0, -0.5f), 100, 1, 100, false)).layer = 8;
+        Box(Make("Ground", null, 0, -0.5f), 100, 1, 100, false).layer = 8;
         Box(Make("Water", null, 0, 1, 11), 10, 4, 10).tag = "Water";
         Pad(4, false);
         authorityPad = Pad(-4, true);
@@ -135,7 +136,7 @@ public class Scene
         var player = gameUI.localPlayerObject?.transform;
         var tilt = player == null ? 0 : Math.Asin(-player.GetComponent<PlayerCameraController>().playerCamera.forward.y) * 180 / Math.PI;
         return string.Join("\n",
-            "pages: " + string.Join(", ", new[] { menu.mainMenu, menu.hostMenu, menu.joinMenu, ui.gameMenu }.Where(g => g.activeInHierarchy).Select(g => g.name)),
+            "pages: " + string.Join(", ", new[] { menu.mainMenu, menu.hostMenu, menu.joinMenu, ui.gameMenu }.Where(g => g.activeSelf).Select(g => g.name)),
             $"host: name '{menu.gameNameInput.text}', players '{menu.maxPlayersInput.text}', slider {menu.maxPlayersSlider.value:F2}, friends only {menu.friendsOnlyToggle.isOn}",
             "games: " + string.Join(" | ", GamesListManager.instance.listOfGames.Select(g => g.GetComponent<LobbyDataEntry>().lobbyNameText.text)),
             $"game: '{gameUI.gameNameText.text}', players: {gameUI.playerListText.text.Trim().Replace("\n", "; ")}",

@@ -116,9 +116,6 @@ public class MenuController : MonoBehaviour
         friendsOnly = friendsOnlyToggle.isOn;
     }
 
-    /// <summary>
-    /// The host page's start button: hosts a game with the chosen settings.
-    /// </summary>
     public void HostGame()
     {
         SteamGame.instance.HostGame(gameName, maxPlayers, friendsOnly);

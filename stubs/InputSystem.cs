@@ -1,5 +1,4 @@
-// Stand-in for Unity's Input System. Feed, its own entry for the example, gives a control a value: a
-// Button starts and performs on a press (above 0), cancels on release; a pass-through performs.
+// Stand-in for Unity's Input System; Feed, its own entry, gives a control a value for the example.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +17,7 @@ public class InputAction
     public void Enable() => enabled.Add(this);
     public void Disable() => enabled.Remove(this);
 
+    // A Button starts and performs on a press (above 0) and cancels on release.
     public static void Feed(string path, object value)
     {
         var context = new CallbackContext { value = value };

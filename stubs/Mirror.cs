@@ -1,5 +1,4 @@
-// Stand-in for Mirror, in process: the host is server and client and runs commands in place; a client
-// says it connects, and nothing answers.
+// Stand-in for Mirror, in process: the host runs commands in place; a client's connection gets no answer.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
-// Stand-in for Steamworks.NET: Steam in memory, callbacks at once. HostOtherLobby, the stand-in's own
-// entry for the example, has another user host a public lobby.
+// Stand-in for Steamworks.NET: Steam in memory; HostOtherLobby, its own entry, is for the example.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,13 +48,13 @@ public static class SteamMatchmaking
 {
     static List<Lobby> found;
     static Lobby Find(CSteamID lobby) => SteamAPI.lobbies.First(l => l.id == lobby.m_SteamID);
-    public static bool SetLobbyData(CSteamID lobby, string key, string value) => (Find(lobby).data[key] = value) != null;
+    public static void SetLobbyData(CSteamID lobby, string key, string value) => Find(lobby).data[key] = value;
     public static string GetLobbyData(CSteamID lobby, string key) => Find(lobby).data.GetValueOrDefault(key, "");
     public static CSteamID GetLobbyMemberByIndex(CSteamID lobby, int index) => (CSteamID)Find(lobby).members[index];
     public static CSteamID GetLobbyByIndex(int index) => (CSteamID)found[index].id;
-    public static bool RequestLobbyData(CSteamID lobby) { Callback<LobbyDataUpdate_t>.Post(new() { m_ulSteamIDLobby = lobby.m_SteamID }); return true; }
+    public static void RequestLobbyData(CSteamID lobby) => Callback<LobbyDataUpdate_t>.Post(new() { m_ulSteamIDLobby = lobby.m_SteamID });
 
-    // The user enters its new lobby; no other user joins here, so the member limit binds nobody.
+    // The user enters its new lobby. No other user joins, so the member limit binds nobody.
     public static void CreateLobby(ELobbyType type, int maxMembers)
     {
         var lobby = new Lobby { listed = type == ELobbyType.k_ELobbyTypePublic, members = { SteamAPI.user } };

@@ -1,5 +1,4 @@
-// Stand-in for Unity's UI and TextMeshPro: setting a value fires onValueChanged; SetValueWithoutNotify
-// does not.
+// Stand-in for Unity's UI and TextMeshPro.
 namespace UnityEngine.Events
 {
     public class UnityEvent<T>

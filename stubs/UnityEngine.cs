@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: Unity's null, life cycle, cloning, box physics with triggers, value
-// types. Engine, the stand-in's own, runs frames for the example.
+// Stand-in for the Unity engine; Engine, its own entry, runs frames for the example.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -88,7 +87,7 @@ public class MonoBehaviour : Component
     internal void Send(string message, params object[] args) => GetType().GetMethod(message, All)?.Invoke(this, args);
 }
 
-public class ScriptableObject : Object { }
+public class ScriptableObject : Object { public static T CreateInstance<T>() where T : ScriptableObject, new() => new(); }
 
 public class Transform : Component
 {
@@ -144,7 +143,7 @@ public static class Engine
     public static bool quit;
     static HashSet<(Collider, Collider)> touching = new();
 
-    // Awake and OnEnable, Start before a first Update, Update, then trigger enter and exit messages.
+    // Awake and OnEnable, Start before a first Update, Update, then trigger messages.
     public static void Frame()
     {
         var live = Object.FindObjectsOfType<MonoBehaviour>();
@@ -187,7 +186,7 @@ public struct Vector3
     static float R(float f) => MathF.Round(f, 2) + 0f;
 }
 
-// Euler angles: bodies turn about y, cameras below them tilt about x, and such turns add up.
+// Turns about x and y only: bodies turn about y, cameras below them tilt about x; such turns add.
 public struct Quaternion
 {
     float x, y;

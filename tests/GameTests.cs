@@ -42,7 +42,7 @@ public class GameTests
     }
 
     [Fact]
-    public void QuitStopsHostAndEmptiesPlayerList()
+    public void QuitEmptiesPlayerList()
     {
         Play("click host; click start; key escape; click quit", "players: \n");
     }
@@ -69,7 +69,7 @@ public class GameTests
         Play("key leftShift down; wait 60; key leftShift up; wait 60", "player at (0.00, 0.00, -19.23)");
         Play("move 0 0; key space; wait 26", "player at (0.00, 3.37, -19.32)");
         Play("wait 40", "player at (0.00, 0.00, -19.32)");
-        Object.Destroy(scene.ground);
+        Object.Destroy(GameObject.Find("Ground"));
         Play("wait 30", "player at (0.00, -4.");
     }
 
@@ -90,14 +90,15 @@ public class GameTests
     }
 
     [Fact]
-    public void OwnViewAndOnlyOwnedPlayerMoves()
+    public void OwnViewAndOnlyOwnedMoves()
     {
         Play("click host; click start");
         var other = Object.Instantiate(scene.manager.playerPrefab).GetComponent<VisualManager>();
         NetworkServer.Spawn(other.gameObject);
-        Play("move 0 -1; wait 30", "player at (0.00, 0.00, -2.50)");
+        Play("mouse 180 0; move 0 -1; wait 30", "player at (-2.50, 0.00, 0.00)");
         var own = scene.manager.gamePlayers[0].GetComponent<VisualManager>();
-        Assert.Equal((false, true, true, false, 0f), (own.model.activeSelf, own.playerCamera.activeSelf, other.model.activeSelf, other.playerCamera.activeSelf, other.transform.position.z));
+        Assert.Equal((false, true, true, false), (own.model.activeSelf, own.playerCamera.activeSelf, other.model.activeSelf, other.playerCamera.activeSelf));
+        Assert.Equal("(0.00, 0.00, 0.00) (0.00, 0.00, 1.00)", $"{other.transform.position} {other.transform.forward}");
     }
 
     [Fact]
@@ -105,7 +106,8 @@ public class GameTests
     {
         var normal = "fog: RGBA(0.50, 0.50, 0.50, 1.00), density 0.02";
         Play("click host; click start; move 1 0; wait 40", normal);
-        Play("move 0 1; wait 120", "fog: RGBA(0.22, 0.65, 0.77, 0.50), density 0.1");
+        Play("move 0 1; wait 55; key space; wait 12", "player at (3.42, 2.08, 5.67)");
+        Play("wait 60", "fog: RGBA(0.22, 0.65, 0.77, 0.50), density 0.1");
         Play("move 0 -1; wait 120", normal);
     }
 
