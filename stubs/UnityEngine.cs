@@ -34,7 +34,7 @@ public class Object
     static GameObject Clone(Transform t, Dictionary<Object, Object> map)
     {
         var g = new GameObject(t.gameObject.name) { tag = t.tag, layer = t.gameObject.layer, activeSelf = t.gameObject.activeSelf };
-        (map[t], g.transform.localPosition) = (g.transform, t.localPosition);
+        (map[t], g.transform.localPosition, g.transform.localRotation) = (g.transform, t.localPosition, t.localRotation);
         foreach (var c in t.gameObject.components.Skip(1)) g.components.Add((Component)(map[c] = (Component)c.MemberwiseClone()));
         foreach (var child in t.children) Clone(child, map).transform.SetParent(g.transform);
         return (GameObject)(map[t.gameObject] = g);
