@@ -30,7 +30,7 @@ public static class NetworkServer
     public static void Spawn(GameObject obj, NetworkConnectionToClient ownerConnection = null)
     {
         if (!active) { Debug.Log($"Warning: {obj.name} not spawned, no server is active"); return; }
-        spawned.Add(obj);
+        if (!spawned.Contains(obj)) spawned.Add(obj);
         var behaviours = obj.components.OfType<NetworkBehaviour>().ToList();
         foreach (var b in behaviours) (b.isServer, b.isClient, b.hasAuthority, b.connectionToClient) = (true, true, ownerConnection != null, ownerConnection);
         behaviours.ForEach(b => b.OnStartClient());
