@@ -99,8 +99,8 @@ public class MenuController : MonoBehaviour
     {
         if(!sliderChanging)
         {
-            // The text must be a whole number; int.Parse throws on empty or non-numeric text.
-            var playersInput = int.Parse(maxPlayersInput.text);
+            // Text that is not a whole number, such as empty text, is skipped.
+            if (!int.TryParse(maxPlayersInput.text, out var playersInput)) return;
             // Inverse of the slider mapping: 16 gives (16 - 2) / 28 = 0.5. Setting without notify
             // keeps the slider handler from running.
             var newValue = (float)(playersInput - 2) / playersLimit;

@@ -29,7 +29,7 @@ public class SpawnCube : NetworkBehaviour
                 if (hasAuthority)
                     CmdSpawnMiddle_Infantery();
             }
-            else
+            else if (isServer)
             {
                 Debug.Log("Spawn cube");
                 // The previous instance is destroyed first, so a new trigger replaces it.
