@@ -27,7 +27,7 @@ public class SpawnCube : NetworkBehaviour
                 // With withAuthority set, only a client with authority over this object sends the
                 // command; others ignore the trigger.
                 if (hasAuthority)
-                    CmdSpawnMiddle_Infantery();
+                    CmdSpawnCube();
             }
             else if (isServer)
             {
@@ -51,8 +51,8 @@ public class SpawnCube : NetworkBehaviour
         Gizmos.DrawWireCube(transform.position + spawnPosition, Vector3.one * 0.5f);
     }
 
-    [CommandAttribute]
-    void CmdSpawnMiddle_Infantery()
+    [Command]
+    void CmdSpawnCube()
     {
         Debug.Log("Spawn cube");
         if (cube != null)
