@@ -31,7 +31,7 @@ public class PlayerObjectController : NetworkBehaviour
     {
          // Only the owning client has its Steam persona name, so it sends it to the server to set
          // the SyncVar for everyone.
-         CmdSetPlayerName(SteamFriends.GetPersonaName().ToString());
+         CmdSetPlayerName(SteamFriends.GetPersonaName());
         gameObject.name = "LocalGamePlayer";
         GameController.instance.FindLocalPlayer();
         GameController.instance.UpdateGameName();
@@ -54,7 +54,7 @@ public class PlayerObjectController : NetworkBehaviour
         // hook on clients.
         PlayerNameUpdate(this.playerName, pName);
     }
-    public void PlayerNameUpdate(string olValue, string newValue)
+    public void PlayerNameUpdate(string oldValue, string newValue)
     {
         if(isServer)
         {
