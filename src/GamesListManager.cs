@@ -39,9 +39,9 @@ public class GamesListManager : MonoBehaviour
             {
                 GameObject createdItem = Instantiate(joinGameDataItemPrefab);
 
-                createdItem.GetComponent<LobbyDataEntry>().lobbyID = (CSteamID)gameIds[i].m_SteamID;
+                createdItem.GetComponent<LobbyDataEntry>().lobbyID = gameIds[i];
 
-                createdItem.GetComponent<LobbyDataEntry>().lobbyName = SteamMatchmaking.GetLobbyData((CSteamID)gameIds[i].m_SteamID, "name");
+                createdItem.GetComponent<LobbyDataEntry>().lobbyName = SteamMatchmaking.GetLobbyData(gameIds[i], "name");
 
                 createdItem.GetComponent<LobbyDataEntry>().SetLobbyData();
 
