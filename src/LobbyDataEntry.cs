@@ -17,7 +17,7 @@ public class LobbyDataEntry : MonoBehaviour
         }
         else
         {
-            lobbyNameText .text = lobbyName;
+            lobbyNameText.text = lobbyName;
         }
     }
 
